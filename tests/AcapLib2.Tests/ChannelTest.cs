@@ -15,6 +15,7 @@ namespace Midalor.Tests
         protected const int Ch = 1;
         protected readonly IntPtr hDev;
         readonly List<GCHandle> pinned = new List<GCHandle>();
+        readonly List<IntPtr> blocks = new List<IntPtr>();
 
         protected ChannelTest()
         {
@@ -26,6 +27,7 @@ namespace Midalor.Tests
         {
             AcapLib2.AcapClose(hDev, Ch);
             foreach (var h in pinned) h.Free();
+            foreach (var b in blocks) Marshal.FreeHGlobal(b);
         }
 
         protected IntPtr Pin(Array a)
@@ -33,6 +35,14 @@ namespace Midalor.Tests
             var h = GCHandle.Alloc(a, GCHandleType.Pinned);
             pinned.Add(h);
             return h.AddrOfPinnedObject();
+        }
+
+        protected IntPtr Unmanaged(object s)
+        {
+            IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(s));
+            blocks.Add(p);
+            Marshal.StructureToPtr(s, p, false);
+            return p;
         }
 
         /// <summary>Asserts that a call failed, with these codes, and clears the last error.</summary>
