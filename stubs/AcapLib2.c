@@ -660,10 +660,10 @@ EXPORT int AcapSetDmaOptionEx(int h, int ch, int mem, const void *info)
     if (!info) return unlock(FAIL(PARAM(4), 0));
     uint32_t size = *(const uint32_t *)info;
     const BuffDivide *d = info;
-    int ok = size == sizeof(BuffResize) ? ((const BuffResize *)info)->p != NULL
-           : size == sizeof(BuffRoi) ? ((const BuffRoi *)info)->p != NULL
+    int divide = size != sizeof(BuffResize) && size != sizeof(BuffRoi);
+    int ok = !divide ? (size == sizeof(BuffResize) ? ((const BuffResize *)info)->p : ((const BuffRoi *)info)->p) != NULL
            : d->n >= 1 && size == sizeof(BuffDivide) + d->n * sizeof(Region);
-    for (uint32_t i = 0; ok && size != sizeof(BuffResize) && size != sizeof(BuffRoi) && i < d->n; i++) ok = d->r[i].p != NULL;
+    for (uint32_t i = 0; ok && divide && i < d->n; i++) ok = d->r[i].p != NULL;
     if (!ok) return unlock(FAIL(ACL_SET_DMA_OPTION_EX_ERROR, ACL_3300_INVALID_PARAM));
     Slot *s = &c->slots[mem - 1];
     void *copy = malloc(size);
