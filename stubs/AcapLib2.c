@@ -325,19 +325,20 @@ static int getCodes(int h, int ch, int n, const int *codes, int **v, const char 
 static const int bitCodes[] = { CAM_BIT, PIX_SHIFT, TAP_NUM, TAP_DIRECTION };
 EXPORT int AcapSetBitAssign(int h, int ch, int camBit, int shift, int taps, int tapDir, int clMask)
 {
+    ENTER(__func__);
     int v[] = { camBit, shift, taps, tapDir };
-    if (!putCodes(h, ch, 4, bitCodes, v, __func__)) return 0;
-    pthread_mutex_lock(&mu);
-    chans[h - 1][ch - 1].clMask = clMask;
+    for (int i = 0; i < 4; i++) *ref(c, bitCodes[i]) = v[i];
+    c->clMask = clMask;
     return unlock(1);
 }
 
 EXPORT int AcapGetBitAssign(int h, int ch, int *camBit, int *shift, int *taps, int *tapDir, int *clMask)
 {
+    ENTER(__func__);
     int *v[] = { camBit, shift, taps, tapDir };
-    if (!getCodes(h, ch, 4, bitCodes, v, __func__)) return 0;
-    if (clMask) *clMask = chans[h - 1][ch - 1].clMask;
-    return 1;
+    for (int i = 0; i < 4; i++) if (v[i]) *v[i] = *ref(c, bitCodes[i]);
+    if (clMask) *clMask = c->clMask;
+    return unlock(1);
 }
 
 EXPORT int AcapSetBitAssignEx(int h, int ch, const int *info)
