@@ -561,6 +561,7 @@ EXPORT int AcapGrabStart(int h, int ch, int count)
     ENTER(__func__);
     if (c->running) return unlock(FAIL(ACL_GRAB_START_ERROR, ACL_3300_CAPTURE_RUNNING));
     if (count < 0) return unlock(FAIL(PARAM(3), 0));
+    if (!c->nslot) return unlock(FAIL(ACL_GRAB_START_ERROR, 0)); /* no buffers since a failed AcapReflectParam */
     c->want = count; c->stop = c->abort = 0; c->frames = c->lines = c->index = 0;
     c->running = 1;
     pthread_t t;
@@ -773,11 +774,13 @@ EXPORT int AcapSerialGetParameter(int h, int ch, int *baud, int *dataBit, int *p
 EXPORT int AcapSerialWrite(int h, int ch, int ascii, const char *cmd, const char *startStr, const char *endStr)
 {
     SERIAL_ENTER;
-    const char *end = endStr ? endStr : "";
-    size_t n = strlen(cmd ? cmd : "") + strlen(end);
+    const char *end = endStr ? endStr : "", *text = cmd ? cmd : "";
+    size_t n = strlen(text) + strlen(end);
     if (c->rxlen + n > sizeof c->rx) return unlock(FAIL(ACL_SERIAL_WRITE_ERROR, 0));
-    /* The camera receives startStr + cmd + endStr and answers cmd + endStr. */
-    c->rxlen += sprintf(c->rx + c->rxlen, "%s%s", cmd ? cmd : "", end);
+    /* The camera receives startStr + cmd + endStr and answers cmd + endStr, with no terminator. */
+    memcpy(c->rx + c->rxlen, text, strlen(text));
+    memcpy(c->rx + c->rxlen + strlen(text), end, strlen(end));
+    c->rxlen += n;
     return unlock(1);
 }
 

@@ -62,6 +62,11 @@ namespace Midalor.Tests
             Assert.Equal(1, AcapLib2.AcapWaitEvent(hDev, Ch, V.ACL_INT_ABORT, 5000));
             Assert.Equal(1, AcapLib2.AcapWaitEvent(hDev, Ch, V.ACL_INT_GRABEND, 5000));
             Assert.Equal(1, AcapLib2.AcapReflectParam(hDev, Ch));
+
+            SetInfo(C.ACL_X_SIZE, 1 << 30);
+            SetInfo(C.ACL_Y_SIZE, 1 << 30);
+            AssertFailed(AcapLib2.AcapReflectParam(hDev, Ch), E.ACL_MEM_ALLOCATE_ERROR);
+            AssertFailed(AcapLib2.AcapGrabStart(hDev, Ch, 1), E.ACL_GRAB_START_ERROR);
         }
 
         [Fact]

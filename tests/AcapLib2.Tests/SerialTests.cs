@@ -30,9 +30,10 @@ namespace Midalor.Tests
             Assert.Equal("ID?\r", Encoding.ASCII.GetString(bytes, 0, n));
 
             var block = new byte[] { 1, 2, 3, 4 };
-            Assert.Equal(1, AcapLib2.AcapSerialWriteBinary(hDev, Ch, 100, 4, Pin(block)));
+            Assert.Equal(1, AcapLib2.AcapSerialWriteBinary(hDev, Ch, 0, 4, Pin(block)));
+            Assert.Equal(1, AcapLib2.AcapSerialWrite(hDev, Ch, 1, new string('A', 4095), "@", "\r"));
             var back = new byte[4];
-            Assert.Equal(1, AcapLib2.AcapSerialReadBinary(hDev, Ch, 100, 100, 4, Pin(back), ref n));
+            Assert.Equal(1, AcapLib2.AcapSerialReadBinary(hDev, Ch, 100, 0, 4, Pin(back), ref n));
             Assert.Equal(block, back);
             Assert.Equal(4, n);
             Assert.Equal(1, AcapLib2.AcapSerialClose(hDev, Ch));
