@@ -775,11 +775,11 @@ EXPORT int AcapSerialWrite(int h, int ch, int ascii, const char *cmd, const char
 {
     SERIAL_ENTER;
     const char *end = endStr ? endStr : "", *text = cmd ? cmd : "";
-    size_t n = strlen(text) + strlen(end);
+    size_t len = strlen(text), n = len + strlen(end);
     if (c->rxlen + n > sizeof c->rx) return unlock(FAIL(ACL_SERIAL_WRITE_ERROR, 0));
     /* The camera receives startStr + cmd + endStr and answers cmd + endStr, with no terminator. */
-    memcpy(c->rx + c->rxlen, text, strlen(text));
-    memcpy(c->rx + c->rxlen + strlen(text), end, strlen(end));
+    memcpy(c->rx + c->rxlen, text, len);
+    memcpy(c->rx + c->rxlen + len, end, n - len);
     c->rxlen += n;
     return unlock(1);
 }
