@@ -34,26 +34,24 @@ namespace Midalor
         /// </summary>
         public static int AcapGetCameraPropertyList(IntPtr hDev, int nCh, string pNodeName, int nOption, ref ACL_CAM_PROPERTY_LIST pPropList)
         {
-            int num = 0;
-            IntPtr zero = IntPtr.Zero;
             // Marshal.SizeOf gives the unmanaged layout size, not the managed one. That is 8 bytes
             // for PropertyNum plus 32 names of 128 bytes, 32 values of 2048 bytes and 32
             // attributes of 128 bytes: 8 + 4096 + 65536 + 4096 = 73,736 bytes. AllocHGlobal does
             // not clear this block.
-            zero = Marshal.AllocHGlobal(Marshal.SizeOf((object) pPropList));
+            IntPtr pBuffer = Marshal.AllocHGlobal(Marshal.SizeOf((object) pPropList));
             // Only the pointer goes to native code. The fields already in pPropList are never
             // copied into the block, so anything the caller put there is not seen by the driver.
-            num = AcapGetCameraPropertyList(hDev, nCh, pNodeName, nOption, zero);
+            int result = AcapGetCameraPropertyList(hDev, nCh, pNodeName, nOption, pBuffer);
             // PtrToStructure(IntPtr, object) fills an existing instance and accepts formatted
             // classes but rejects boxed value types, so this path depends on ACL_CAM_PROPERTY_LIST
-            // being a class. The copy runs whatever num holds, so after a failed call the object
+            // being a class. The copy runs whatever result holds, so after a failed call the object
             // receives whatever bytes the block contains.
-            Marshal.PtrToStructure(zero, (object) pPropList);
+            Marshal.PtrToStructure(pBuffer, (object) pPropList);
             // The block is released before returning, so the managed copy made above is the only
             // surviving form of the list.
-            Marshal.FreeHGlobal(zero);
+            Marshal.FreeHGlobal(pBuffer);
             // The driver's status is returned unchanged, with no translation and no exception.
-            return num;
+            return result;
         }
 
         /// <summary>
