@@ -71,18 +71,18 @@ namespace Midalor
                 // Rounds the bit depth up to whole bytes: bit 8 gives 1, bit 10 or 12 gives 2, bit
                 // 24 gives 3 and bit 1 gives 1. Bit 0 gives 0 bytes per pixel, which makes the
                 // copy length zero.
-                int num = (bit + 7) / 8;
-                // 0x1060 is the value of COMMON.ACL_IMAGE_PTR, used here as the ulType selector.
+                int bytesPerPixel = (bit + 7) / 8;
+                // COMMON.ACL_IMAGE_PTR is the ulType selector for the image buffer's address.
                 // The call's return value is not read, so the outcome of this method rests on the
                 // copy below.
-                AcapGetBufferAddress(hDev, nCh, 0x1060, nMem, ref pAddress);
-                // Copies w * h * num bytes from the start of the buffer; a 2048 x 1000 frame at
-                // bit 10 gives 2048 * 1000 * 2 = 4,096,000 bytes. pImg must hold at least that
+                AcapGetBufferAddress(hDev, nCh, COMMON.ACL_IMAGE_PTR, nMem, ref pAddress);
+                // Copies w * h * bytesPerPixel bytes from the start of the buffer; a 2048 x 1000
+                // frame at bit 10 gives 2048 * 1000 * 2 = 4,096,000 bytes. pImg must hold at least that
                 // many bytes, or Marshal.Copy throws ArgumentOutOfRangeException; a null pImg
                 // throws ArgumentNullException, and both end as false. The product is plain int
                 // arithmetic. In the default unchecked context, 50000 x 50000 at one byte wraps to
                 // -1,794,967,296, which Marshal.Copy also rejects.
-                Marshal.Copy(pAddress, pImg, 0, (w * h) * num);
+                Marshal.Copy(pAddress, pImg, 0, (w * h) * bytesPerPixel);
             }
             catch (Exception)
             {
@@ -272,7 +272,7 @@ namespace Midalor
         public static extern int AcapGetBoardInfoEx(ref ACAPBOARDINFOEX pAcapBoardInfoEx);
         /// <summary>
         /// ulType chooses which address the driver reports and nMemNum selects the buffer slot; the
-        /// pointer comes back by ref. AcapMemCopy calls this form with ulType 0x1060 and reads from
+        /// pointer comes back by ref. AcapMemCopy calls this form with ulType ACL_IMAGE_PTR and reads from
         /// the returned address.
         /// </summary>
         [DllImport("AcapLib2.dll", EntryPoint="AcapGetBufferAddress", CharSet=CharSet.Ansi)]
@@ -1317,7 +1317,7 @@ namespace Midalor
 
         /// <summary>
         /// Setting codes of the kind passed as ulType, numbered from 0x1001. AcapMemCopy passes
-        /// ACL_IMAGE_PTR's value 0x1060 as a literal rather than through this name.
+        /// ACL_IMAGE_PTR.
         /// </summary>
         [Obsolete("Please use the enum INFO_ID_COMMON", false)]
         public struct COMMON
